@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class House {
 	/// <summary>
-	/// Pillars and walls start empty; Destroy currently leaves both lists unchanged.
+	/// Pillars and walls start empty; Destroy unlinks a wall or a pillar (with its walls) and removes it.
 	/// </summary>
 	public List<Pillar> pillars;
 	public List<Wall> walls;
@@ -20,12 +20,17 @@ public class House {
 	}
 
 	/// <summary>
-	/// Does not remove the wall from walls, so callers must not rely on it.
+	/// Unlinks the wall from its pillars and removes it from walls.
 	/// </summary>
 	public void Destroy(Wall wall) {
+		wall.PrepForDestroy();
+		walls.Remove(wall);
 	}
 
 	public void Destroy(Pillar pillar) {
+		walls.RemoveAll(pillar.walls.Contains);
+		pillar.PrepForDestroy();
+		pillars.Remove(pillar);
 	}
 
 
