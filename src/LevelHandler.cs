@@ -79,8 +79,7 @@ public class LevelHandler : MonoBehaviour
     public void setCurLevel(int i)
     {
 
-        // Indexes the file list from 0; GetFiles gives no order guarantee, so index does not
-        // always match level number.
+        // Indexes the sorted file list from 0, so index 0 is level1.txt.
         if(SaveLoadScript.GetLevelNames().Length > i)
         {
             curLevel = SaveLoadScript.GetLevelNames()[i];

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Linq;
 
 
 //All of these are static because we don't want to deal with initalizing new script objects
@@ -23,8 +24,8 @@ public static class SaveLoadScript//all my functions can be called statically
         // Calling this on every read means the folder always exists before GetFiles, which would
         // otherwise throw.
         SetUpFolders();//make sure the folders we are about to read from actually exist
-        //provide an array of file paths to serialized Room information
-        return Directory.GetFiles(levelsFilepath);
+        //provide an array of file paths to serialized Room information, sorted so level2 comes before level10
+        return Directory.GetFiles(levelsFilepath).OrderBy(f => f.Length).ThenBy(f => f, System.StringComparer.Ordinal).ToArray();
     }
 
     /// <summary>
