@@ -36,30 +36,29 @@ namespace UnityEngine
         // One frame; uiEvents are the clicks the event system sends before Update.
         public static void Frame(Action uiEvents = null)
         {
-            foreach (var b in Live())
-                if (!b.awoken) { b.awoken = true; Send(b, "Awake"); }
-            foreach (var b in Live())
-                if (!b.started) { b.started = true; Send(b, "Start"); }
-            foreach (var b in Live())
-                if (b.started) Send(b, "FixedUpdate");
+            // The behaviours of the objects active as the frame begins, each checked again as it is reached.
+            var live = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
+            foreach (var b in live)
+                if (!b.awoken && b.gameObject.activeSelf) { b.awoken = true; Send(b, "Awake"); }
+            foreach (var b in live)
+                if (!b.started && b.gameObject.activeSelf) { b.started = true; Send(b, "Start"); }
+            foreach (var b in live)
+                if (b.started && b.gameObject.activeSelf) Send(b, "FixedUpdate");
             Collide();
             Pick();
-            if (uiEvents != null)
-                Catch(uiEvents);
-            foreach (var b in Live())
-                if (b.started) Send(b, "Update");
-            foreach (var b in Live())
-                Tick(b);
+            try
+            {
+                uiEvents?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Log(e is TargetInvocationException ? e.InnerException : e);
+            }
+            foreach (var b in live)
+                if (b.started && b.gameObject.activeSelf) Send(b, "Update");
+            foreach (var b in live)
+                if (b.gameObject.activeSelf) Tick(b);
             EndFrame();
-        }
-
-        // The behaviours of active objects, each checked again as it is reached.
-        static IEnumerable<MonoBehaviour> Live()
-        {
-            foreach (var o in objects.ToArray())
-                foreach (var b in o.components.OfType<MonoBehaviour>().ToArray())
-                    if (o.activeSelf && o.components.Contains(b))
-                        yield return b;
         }
 
         // Calls a method by name, private ones too; a throw is logged and the frame goes on.
@@ -73,25 +72,18 @@ namespace UnityEngine
                                .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
                 methods[key] = info;
             }
-            object result = null;
-            if (info != null)
-                Catch(() => result = info.Invoke(target, args));
-            return result;
-        }
-
-        static void Catch(Action action)
-        {
             try
             {
-                action();
+                return info?.Invoke(target, args);
             }
-            catch (Exception e)
+            catch (TargetInvocationException e)
             {
-                if (e is TargetInvocationException && e.InnerException != null)
-                    e = e.InnerException;
-                Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
+                Log(e.InnerException);
+                return null;
             }
         }
+
+        static void Log(Exception e) => Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
 
         static void SendAll(GameObject target, string method, params object[] args)
         {
@@ -119,11 +111,13 @@ namespace UnityEngine
                 Vector3 to = o.transform.position, from = body.lastPosition ?? to;
                 foreach (var box in boxes)
                 {
-                    if (box.gameObject == o || box.Holds(to) == body.touching.Contains(box))
+                    bool inside = box.Holds(to);
+                    if ((!inside && body.touching.Count == 0) || box.gameObject == o || inside == body.touching.Contains(box))
                         continue;
                     var collision = new Collision2D { gameObject = box.gameObject };
-                    if (body.touching.Add(box))
+                    if (inside)
                     {
+                        body.touching.Add(box);
                         collision.contacts = new[] { new ContactPoint2D { normal = box.Normal(from, to) } };
                         SendAll(o, "OnCollisionEnter2D", collision);
                     }

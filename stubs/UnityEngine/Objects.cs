@@ -63,7 +63,14 @@ namespace UnityEngine
         // The first active object of the scene with that name.
         public static GameObject Find(string name) => Engine.objects.Find(o => o.activeSelf && o.name == name);
 
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T GetComponent<T>()
+        {
+            foreach (var c in components)
+                if (c is T found)
+                    return found;
+            return default;
+        }
+
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
