@@ -26,6 +26,7 @@ public class CoverageMap
         this.tilemap = tilemap;
         tile = whiteTile;
         this.isEditing = isEditing;
+        roomIndex = new char[width, height];        //Made once, so Reset keeps the zones
         Reset();
     }
 
@@ -121,13 +122,12 @@ public class CoverageMap
     }
 
     /// <summary>
-    /// New arrays start at zero, which means no signal and room id 0 everywhere. Every cell is
-    /// painted black.
+    /// The new map starts at zero, which means no signal everywhere; the room index is kept. Every
+    /// cell is painted black.
     /// </summary>
     public void Reset()     //Set grid to blank (wifi strength goal)
     {
         map = new float[width, height];             //Set all elements to 0
-        roomIndex = new char[width, height];
         for (int x = 0; x < width; x++)             //Set all tiles on tilemap to black to avoid issues.
         {
             for (int y = 0; y < height; y++)
