@@ -58,8 +58,6 @@ public class RunButton : MonoBehaviour
         message.GetComponent<AnimateText>().stopAnimation();
         running = false;
         float coverage = TileHouseScript.building.coverageMap.GetCoverage();//coverage as a percentage
-        // A fraction of 0.42 shows as "Score is 42".
-        coverage *= 100f;
         pauseDisplay.SetActive(true);//make pause display visible
         scoreDisplay.text = "Score is " + coverage;
         spwnrtr.canMove = true;
