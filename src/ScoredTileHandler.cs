@@ -54,8 +54,8 @@ public class ScoredTileHandler : MonoBehaviour
             totalResults += currTileObj.wifiStrength;
         }
 
-        // minScore is compared with the raw sum, while the message shows the average, sum / count.
-        if (totalResults < minScore)
+        // minScore is compared with the average, sum / count, which the message shows.
+        if (totalResults / scoreTiles.Count < minScore)
         {
             return "All specifications met but with only " + (totalResults/(scoreTiles.Count)) + "% coverage";
         }
