@@ -74,10 +74,13 @@ public static class SaveLoadScript//all my functions can be called statically
     }
 
     /// <summary>
-    /// Always returns true; a missing file throws from the reader instead of returning false.
+    /// Returns false, with no data, for a file that does not exist.
     /// </summary>
     public static bool LoadLevel(string filepath, out string levelData)
     {
+        levelData = null;
+        if (!File.Exists(filepath))
+            return false;
         //outputs levelData, which should be loaded into a level's CreateStatics() function
         StreamReader sr = new StreamReader(filepath);
         string data = sr.ReadToEnd();
