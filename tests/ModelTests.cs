@@ -85,17 +85,21 @@ public class ModelTests
     }
 
     [Fact]
-    public void ClearFillAndCheckerboardCoverTheWholeGrid()
+    public void ClearFillCheckerboardAndRandomCoverTheWholeGrid()
     {
         Fresh.Folder();
-        var building = Fresh.Building(4, 3);
+        var building = Fresh.Building();
         building.FillBuilding();
         Assert.All(building.buildingTiles.Cast<T>(), t => Assert.Equal(T.Reflective, t));
         building.Checkerboard();
         Assert.Equal(T.Reflective, building.buildingTiles[0, 0]);
         Assert.Equal(T.None, building.buildingTiles[1, 0]);
         Assert.Equal(T.Reflective, building.buildingTiles[3, 1]);
-        Assert.Equal(6, building.buildingTiles.Cast<T>().Count(t => t == T.Reflective));
+        Assert.Equal(480, building.buildingTiles.Cast<T>().Count(t => t == T.Reflective));
+        building.RandomizeBuilding();
+        Assert.All(building.buildingTiles.Cast<T>(), t => Assert.True(t <= T.Absorptive));
+        Assert.InRange(building.buildingTiles.Cast<T>().Count(t => t != T.None), 100, 400);
+        Assert.Contains(T.Pillar, building.buildingTiles.Cast<T>());
         building.Clear();
         Assert.All(building.buildingTiles.Cast<T>(), t => Assert.Equal(T.None, t));
     }
