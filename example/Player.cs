@@ -65,15 +65,11 @@ public static class Player
                 Engine.Frame();
                 break;
             case "mouse":
-                Input.mouseHeld[int.Parse(w[1])] = true;
+            case "up":
+                (w[0] == "up" ? Input.mouseUp : Input.mouseHeld)[int.Parse(w[1])] = true;
                 Input.mousePosition = Point(w[2], w[3]);
                 if (w.Length > 4)
                     Input.keysHeld.Add(Enum.Parse<KeyCode>(w[4]));
-                Engine.Frame();
-                break;
-            case "up":
-                Input.mouseUp[int.Parse(w[1])] = true;
-                Input.mousePosition = Point(w[2], w[3]);
                 Engine.Frame();
                 break;
             case "drag":
