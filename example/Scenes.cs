@@ -122,7 +122,7 @@ public static class Scenes
     static void MainCamera() => new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 
     // A serialized field, private ones too.
-    static T Set<T>(this T component, string field, object value)
+    public static T Set<T>(this T component, string field, object value)
     {
         typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
         return component;

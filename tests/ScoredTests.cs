@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
@@ -6,24 +5,16 @@ using Xunit;
 // Scored tiles on a tilemap, their handler and its coverage rules; a level chosen from no file.
 public class ScoredTests
 {
-    static T Set<T>(T component, string field, object value)
-    {
-        typeof(T).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
-        return component;
-    }
-
     static TileRect Rect(int x0, int y0, int x1, int y1)
     {
-        var rect = new GameObject("Rect").AddComponent<TileRect>();
-        Set(rect, "lowerLeft", new Vector2Int(x0, y0));
-        return Set(rect, "upperRight", new Vector2Int(x1, y1));
+        return new GameObject("Rect").AddComponent<TileRect>()
+            .Set("lowerLeft", new Vector2Int(x0, y0)).Set("upperRight", new Vector2Int(x1, y1));
     }
 
     static TileGroup Group(float minWiFi, float maxWiFi, params TileComposite[] subGroups)
     {
-        var group = Set(new GameObject("Group").AddComponent<TileGroup>(), "subGroups", subGroups);
-        Set(group, "minWiFi", minWiFi);
-        return Set(group, "maxWiFi", maxWiFi);
+        return new GameObject("Group").AddComponent<TileGroup>()
+            .Set("subGroups", subGroups).Set("minWiFi", minWiFi).Set("maxWiFi", maxWiFi);
     }
 
     [Fact]
@@ -32,12 +23,11 @@ public class ScoredTests
         Fresh.Folder();
         ScoredTileHandler.instance = null;
         var prefab = Engine.Prefab("Scored");
-        Set(prefab.AddComponent<ScoredNotTile>(), "sprite", prefab.GetComponent<SpriteRenderer>());
+        prefab.AddComponent<ScoredNotTile>().Set("sprite", prefab.GetComponent<SpriteRenderer>());
         var tile = new ScoredTile { gameObject = prefab };
         var map = new GameObject("ScoredMap").AddComponent<Tilemap>();
         var handler = new GameObject("Handler").AddComponent<ScoredTileHandler>();
-        Set(handler, "minScore", 50f);
-        Set(handler, "tiles", Group(10f, 90f, Rect(0, 0, 1, 0), Group(30f, float.PositiveInfinity, Rect(0, 1, 1, 1))));
+        handler.Set("minScore", 50f).Set("tiles", Group(10f, 90f, Rect(0, 0, 1, 0), Group(30f, float.PositiveInfinity, Rect(0, 1, 1, 1))));
         for (int x = 0; x < 2; x++)
             for (int y = 0; y < 2; y++)
                 map.SetTile(new Vector3Int(x, y, 0), tile);
