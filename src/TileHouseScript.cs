@@ -47,7 +47,7 @@ public class TileHouseScript : MonoBehaviour
 
     /// <summary>
     /// Static, so other scripts reach the current plan without a reference; Start and
-    /// BuildFromTextFile each replace it with a new instance.
+    /// BuildFromTextFile (when the file can be read) each replace it with a new instance.
     /// </summary>
     public static Building building;                       /// Contains grid of building and handler for coverage map.
     public int width = 60;                              /// Width of building
@@ -70,7 +70,7 @@ public class TileHouseScript : MonoBehaviour
         LevelFilepath = "";
         // The first Building is replaced straight away by the one loaded from the LevelManager's
         // level path, so width and height then come from the file rather than the inspector
-        // fields.
+        // fields. If that file can't be read, the blank first Building stays.
         building = new Building(width, height, coverageMapTilemap, coverageMapTile, editing);   //Initialize game
         LevelHandler handler = GameObject.Find("LevelManager").GetComponent<LevelHandler>();
         BuildFromTextFile(handler.getLevel());
@@ -80,7 +80,9 @@ public class TileHouseScript : MonoBehaviour
     private void BuildFromTextFile(String filepath)
     {
         LevelFilepath = filepath;
-        building = new Building(filepath, coverageMapTilemap, coverageMapTile, editing);
+        Building loaded = new Building(filepath, coverageMapTilemap, coverageMapTile, editing);
+        if (loaded.coverageMap != null)     //A file that can't be read keeps the blank building
+            building = loaded;
     }
 
     void Update()

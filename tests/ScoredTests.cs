@@ -62,12 +62,16 @@ public class ScoredTests
     }
 
     [Fact]
-    public void LevelFromNoFileIsLoggedNotThrown()
+    public void LevelFromNoFileIsLoggedAndRunOnABlankPlan()
     {
         Fresh.Start();
         Assert.False(SaveLoadScript.LoadLevel(SaveLoadScript.levelsFilepath + "level9.txt", out string data));
-        string log = Fresh.Play("click Menu clickPlay", "wait 0.02");
-        Assert.Contains("Unable to load level null", log);
-        Assert.DoesNotContain("FileNotFoundException", log);
+        string log = Fresh.Play("click Menu clickPlay", "wait 0.02", "drag routerIcon 0 0", "click runButton activate", "wait 40");
+        Assert.Single(log.Split('\n'), line => line.Contains("Unable to load level null"));
+        Assert.DoesNotContain("Exception", log);
+        Assert.Equal(60, TileHouseScript.building.width);
+        float score = TileHouseScript.building.coverageMap.GetCoverage();
+        Assert.Contains("PauseDisplay: Score is " + score, log);
+        Assert.InRange(score, 0f, 100f);
     }
 }
