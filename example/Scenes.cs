@@ -1,6 +1,6 @@
-// The start's scenes: builds the objects each Unity scene would hold ("mainMenu", "LevelEditor",
-// "testScene"; the scenes themselves are not written) and sets their serialized fields, as a scene
-// file does before Awake.
+// The start's scenes: builds the objects each Unity scene would hold ("mainMenu", "LevelEditor"
+// and "sceneOne", the editor that clickEdit opens, "testScene"; the scenes themselves are not
+// written) and sets their serialized fields, as a scene file does before Awake.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +15,7 @@ public static class Scenes
     {
         Engine.scenes["mainMenu"] = MainMenu;
         Engine.scenes["LevelEditor"] = () => House(true);
+        Engine.scenes["sceneOne"] = () => House(true);
         Engine.scenes["testScene"] = TestScene;
     }
 

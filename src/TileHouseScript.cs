@@ -70,7 +70,7 @@ public class TileHouseScript : MonoBehaviour
         LevelFilepath = "";
         // The first Building is replaced straight away by the one loaded from the LevelManager's
         // level path, so width and height then come from the file rather than the inspector
-        // fields. If that file can't be read, the blank first Building stays.
+        // fields. If that file can't be read, the blank first Building and the empty path stay.
         building = new Building(width, height, coverageMapTilemap, coverageMapTile, editing);   //Initialize game
         LevelHandler handler = GameObject.Find("LevelManager").GetComponent<LevelHandler>();
         BuildFromTextFile(handler.getLevel());
@@ -79,10 +79,11 @@ public class TileHouseScript : MonoBehaviour
 
     private void BuildFromTextFile(String filepath)
     {
-        LevelFilepath = filepath;
         Building loaded = new Building(filepath, coverageMapTilemap, coverageMapTile, editing);
-        if (loaded.coverageMap != null)     //A file that can't be read keeps the blank building
-            building = loaded;
+        if (loaded.coverageMap == null)     //A file that can't be read keeps the blank building and no path
+            return;
+        building = loaded;
+        LevelFilepath = filepath;
     }
 
     void Update()

@@ -56,8 +56,13 @@ public class StartTests
         Fresh.Play("wait 5");
         Assert.Equal(1f, title.alpha);
 
-        Assert.Contains("Scene 'sceneOne' couldn't be loaded", Fresh.Play("click Menu clickEdit", "wait 0.02"));
-        Assert.NotNull(GameObject.Find("Menu"));
+        File.Delete("null");    // left by a run of the unmended script
+        Fresh.Play("click Menu clickEdit", "wait 0.02", "key S");
+        Assert.True(GameObject.Find("House").GetComponent<TileHouseScript>().editing);
+        Assert.Equal(Enumerable.Range(1, 5).Select(n => "level" + n + ".txt"),
+                     Directory.GetFiles(SaveLoadScript.levelsFilepath).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.False(File.Exists("null"));
+        Fresh.Play("click homeButton gohome", "wait 0.02");
         Fresh.Play("click Menu clickPlay", "wait 0.02");
         Assert.NotNull(GameObject.Find("runButton"));
         var manager = GameObject.Find("LevelManager");
