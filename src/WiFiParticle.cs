@@ -42,7 +42,10 @@ public class WiFiParticle : MonoBehaviour {
         coverageMap = TileHouseScript.building.coverageMap;
         coll = GetComponent<Collider2D>();
         rend = GetComponent<SpriteRenderer>();
+        // SpawnNew has already reset the particle and set its strength, so that strength is kept.
+        float spawnStrength = strength;
         Reset();
+        strength = spawnStrength;
     }
 
     // This class gets created/destroyed by the pool to optimize refreshing.

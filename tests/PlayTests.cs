@@ -91,6 +91,9 @@ public class PlayTests
         Assert.Equal(split.transform.position, child.transform.position);
         Assert.Equal(new Vector3(5, 0, 0), split.MovementDirection);
 
+        // The child's first Start keeps the halved strength.
+        Fresh.Play("wait 0.02");
+        Assert.Equal(split.strength, child.strength, 4);
         Fresh.Play("wait 0.2");
         Assert.Equal(new Vector3(0, -5, 0), bounced.MovementDirection);
         Assert.True(bounced.transform.position.y < 2f);
