@@ -235,9 +235,9 @@ public class TileHouseScript : MonoBehaviour
             {
                 if(hasRoomIDOriginMousePos)
                 {
-                    // Left release paints room id 1 over the dragged rectangle; right release
-                    // below writes 0 and clears it.
-                    building.coverageMap.SetMouseRectOverRoom(editingRoomsMousePos, Input.mousePosition, (char)1);
+                    // Left release paints the chosen room id (1, or 0 after Delete) over the dragged
+                    // rectangle; right release below always writes 0 and clears it.
+                    building.coverageMap.SetMouseRectOverRoom(editingRoomsMousePos, Input.mousePosition, roomID);
                     hasRoomIDOriginMousePos = false;
                 }
             }

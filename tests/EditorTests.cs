@@ -72,6 +72,8 @@ public class EditorTests
         Assert.Equal(16, rooms.Cast<char>().Count(r => r == (char)1));
         Assert.Equal((char)1, rooms[12, 12]);
         Assert.Equal((char)0, rooms[10, 10]);
+        Assert.Contains("editorText: Deleting Scoring Zones", Fresh.Play("key Delete", "mouse 0 -12 -1", "up 0 -12 -1"));
+        Assert.Equal(15, rooms.Cast<char>().Count(r => r == (char)1));
         Assert.Contains("GeneralEditorText: Editing Walls:", Fresh.Play("key Tab"));
 
         Fresh.Play("key S");
