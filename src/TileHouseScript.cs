@@ -83,6 +83,8 @@ public class TileHouseScript : MonoBehaviour
         if (loaded.coverageMap == null)     //A file that can't be read keeps the blank building and no path
             return;
         building = loaded;
+        width = building.width;     //Colliders, tiles and mouse follow the loaded plan's size
+        height = building.height;
         LevelFilepath = filepath;
     }
 

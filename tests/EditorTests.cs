@@ -100,6 +100,21 @@ public class EditorTests
     }
 
     [Fact]
+    public void ALevelOfAnotherSizeIsDrawnBoxedAndPaintedAtItsOwnSize()
+    {
+        dir = Fresh.Start();
+        var plan = Fresh.Building(70, 16);
+        plan.SetTileType(65, 4, T.Regular);
+        plan.SetTileType(66, 4, T.Regular);
+        plan.SaveBuilding(dir + "level5.txt");
+        Fresh.Play("click LevelManager setEditMode true", "click LevelManager setCurLevel 4", "key Alpha2", "mouse 0 16.25 -1.75");
+        Assert.Equal(T.Regular, TileHouseScript.building.buildingTiles[67, 4]);
+        Assert.Equal("Regular", Walls.GetTile(new Vector3Int(32, -4, 0)).name);
+        var box = Assert.Single(Boxes("RegularWalls"));
+        Assert.Equal((15.75f, -1.75f, 1.5f, 0.5f), (box.offset.x, box.offset.y, box.size.x, box.size.y));
+    }
+
+    [Fact]
     public void ZoneRectangleTakesCornersInEitherOrderAndStopsAtTheEdge()
     {
         OpenEditor();
