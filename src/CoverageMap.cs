@@ -36,10 +36,9 @@ public class CoverageMap
         mousePos.z = 0;
         var x = mousePos.x;
         var y = mousePos.y;
-        // Scale 4 maps world units to coverage cells, centred by half the grid size. The cast
-        // truncates toward zero, so cells just left of or below the centre round toward it.
-        int xtile = (int) (x * scale) + width / 2;
-        int ytile = (int) (y * scale) + height / 2;
+        // Scale 4 maps world units to coverage cells, centred by half the grid size.
+        int xtile = (int) Math.Floor(x * scale) + width / 2;
+        int ytile = (int) Math.Floor(y * scale) + height / 2;
         if (xtile < 0 || xtile >= width || ytile < 0 || ytile >= height)        //Out of bounds
             return;
         roomIndex[xtile, ytile] = roomId;       //Mark as part of WARZONE.
@@ -52,12 +51,12 @@ public class CoverageMap
 
         var x = mouse1.x;
         var y = mouse1.y;
-        int x1tile = (int) (x * scale) + width / 2;
-        int y1tile = (int) (y * scale) + height / 2;
+        int x1tile = (int) Math.Floor(x * scale) + width / 2;
+        int y1tile = (int) Math.Floor(y * scale) + height / 2;
         x = mouse2.x;
         y = mouse2.y;
-        int x2tile = (int) (x * scale) + width / 2;
-        int y2tile = (int) (y * scale) + height / 2;
+        int x2tile = (int) Math.Floor(x * scale) + width / 2;
+        int y2tile = (int) Math.Floor(y * scale) + height / 2;
 
         // Both corners are clamped into the grid, so a drag that ends outside still fills up to
         // the edge. Corner order does not matter because the loops use min and max.

@@ -262,8 +262,8 @@ public class TileHouseScript : MonoBehaviour
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         mousePos.z = 0;
         // World to grid index, with the grid centred on the origin. With width 60 and scale 2, x =
-        // -15.0 gives (int)(-30 + 30) = 0. Out-of-range results are rejected by SetTileType.
-        return new Vector2Int((int)(mousePos.x * tileScaleWidth + width / 2), (int)(mousePos.y * tileScaleHeight + height / 2));
+        // -15.0 gives floor(-30 + 30) = 0. Out-of-range results are rejected by SetTileType.
+        return new Vector2Int((int)Math.Floor(mousePos.x * tileScaleWidth + width / 2), (int)Math.Floor(mousePos.y * tileScaleHeight + height / 2));
     }
 
     void RemakeCollisionBoxes()     //Handle making wall collisions over entire map
