@@ -169,44 +169,44 @@ public class Building
         else if (buildingTiles[x, y] == TILETYPE.Pillar)
         {
             var str = TILETYPE.Regular;
-            var town = SafeGetTiletype(x - 1, y);
-            if (town == TILETYPE.Reflective && str == TILETYPE.Regular)
+            var neighbour = SafeGetTiletype(x - 1, y);
+            if (neighbour == TILETYPE.Reflective && str == TILETYPE.Regular)
             {
                 str = TILETYPE.Reflective;
             }
-            else if (town == TILETYPE.Absorptive)
+            else if (neighbour == TILETYPE.Absorptive)
             {
                 if (str == TILETYPE.Regular || str == TILETYPE.Reflective)
                     str = TILETYPE.Absorptive;
             }
 
-            town = SafeGetTiletype(x + 1, y);
-            if (town == TILETYPE.Reflective && str == TILETYPE.Regular)
+            neighbour = SafeGetTiletype(x + 1, y);
+            if (neighbour == TILETYPE.Reflective && str == TILETYPE.Regular)
             {
                 str = TILETYPE.Reflective;
             }
-            else if (town == TILETYPE.Absorptive)
+            else if (neighbour == TILETYPE.Absorptive)
             {
                 if (str == TILETYPE.Regular || str == TILETYPE.Reflective)
                     str = TILETYPE.Absorptive;
             }
 
-            town = SafeGetTiletype(x, y - 1);
-            if (town == TILETYPE.Reflective && str == TILETYPE.Regular)
+            neighbour = SafeGetTiletype(x, y - 1);
+            if (neighbour == TILETYPE.Reflective && str == TILETYPE.Regular)
             {
                 str = TILETYPE.Reflective;
             }
-            else if (town == TILETYPE.Absorptive)
+            else if (neighbour == TILETYPE.Absorptive)
             {
                 if (str == TILETYPE.Regular || str == TILETYPE.Reflective)
                     str = TILETYPE.Absorptive;
             }
-            town = SafeGetTiletype(x, y + 1);
-            if (town == TILETYPE.Reflective && str == TILETYPE.Regular)
+            neighbour = SafeGetTiletype(x, y + 1);
+            if (neighbour == TILETYPE.Reflective && str == TILETYPE.Regular)
             {
                 str = TILETYPE.Reflective;
             }
-            else if (town == TILETYPE.Absorptive)
+            else if (neighbour == TILETYPE.Absorptive)
             {
                 if (str == TILETYPE.Regular || str == TILETYPE.Reflective)
                     str = TILETYPE.Absorptive;

@@ -8,7 +8,7 @@ using Debug = UnityEngine.Debug;
 [RequireComponent(typeof(CircleCollider2D))]//autoattach a circle collider too
 public class circleRenderScript : MonoBehaviour
 {
-    private LineRenderer x;
+    private LineRenderer line;
     private CircleCollider2D col;
     [SerializeField]
     private float radius = 3.5f;
@@ -16,10 +16,10 @@ public class circleRenderScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        x = GetComponent<LineRenderer>();
-        x.startWidth = 0.1f;//circle width
+        line = GetComponent<LineRenderer>();
+        line.startWidth = 0.1f;//circle width
         // One extra point closes the loop; the last point lands where the first began.
-        x.positionCount = pointNum + 1;//circle detail
+        line.positionCount = pointNum + 1;//circle detail
         col = GetComponent<CircleCollider2D>();
         col.radius = radius;
         // Trigger only, so it detects overlap without blocking physics.
@@ -38,7 +38,7 @@ public class circleRenderScript : MonoBehaviour
             // World-space points, so the line does not follow later moves of the object.
             pos.x = Mathf.Sin(Mathf.Deg2Rad * theta) * radius + transform.position.x; //pretty sure there is a better way of converting a circle angle to its radius path, but whatever i don't know trig
             pos.y = Mathf.Cos(Mathf.Deg2Rad * theta) * radius + transform.position.y;//all the things with +'s are to make the circle centers match the game object position of this router
-            x.SetPosition(i, pos);
+            line.SetPosition(i, pos);
         }
     }
 
