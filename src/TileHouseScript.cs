@@ -336,10 +336,10 @@ public class TileHouseScript : MonoBehaviour
                             // Grid bounds become world units, centred the same way as
                             // GetMouseTilePos. With width 60, scale 2 and x = 10: xoff = (10 - 30)
                             // / 2 = -10.
-                            xoff = (colxmin - width / 2) / (float)tileScaleWidth;
-                            yoff = (colymin - height / 2) / (float)tileScaleHeight;
-                            xdim = (colxmax - width / 2) / (float)tileScaleWidth;
-                            ydim = (colymax - height / 2) / (float)tileScaleHeight;
+                            xoff = (colxmin - width / 2) / tileScaleWidth;
+                            yoff = (colymin - height / 2) / tileScaleHeight;
+                            xdim = (colxmax - width / 2) / tileScaleWidth;
+                            ydim = (colymax - height / 2) / tileScaleHeight;
                         }
                         else
                         {
@@ -351,10 +351,10 @@ public class TileHouseScript : MonoBehaviour
                             colymin = y;
                             colxmax = x + xmax + 1;
                             colymax = y + 1;
-                            xoff = (colxmin - width / 2) / (float)tileScaleWidth;
-                            yoff = (colymin - height / 2) / (float)tileScaleHeight;
-                            xdim = (colxmax - width / 2) / (float)tileScaleWidth;
-                            ydim = (colymax - height / 2) / (float)tileScaleHeight;
+                            xoff = (colxmin - width / 2) / tileScaleWidth;
+                            yoff = (colymin - height / 2) / tileScaleHeight;
+                            xdim = (colxmax - width / 2) / tileScaleWidth;
+                            ydim = (colymax - height / 2) / tileScaleHeight;
                         }
 
                         // Pillars take Regular, Reflective or Absorptive through GetWallStrength,

@@ -126,7 +126,7 @@ public class WiFiParticle : MonoBehaviour {
         if (inCollision)
             return;
         // This will basically let us know where the collision happened pretty exactly, allows us to get the normal
-        Vector3 normal = (Vector3)box.contacts[0].normal;
+        Vector3 normal = box.contacts[0].normal;
 
         // If the wifi hits a mirror (aka a reflective) then basically reflect it at the specified angle
         if (box.gameObject.tag == "Reflective")
