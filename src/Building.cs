@@ -82,18 +82,14 @@ public class Building
         // \r\n and \n are accepted. An unparsed width or height stays 0.
         string[] elements = inString.Split(new[] { "\r\n", "\n" },
                                      StringSplitOptions.None);
-        int w = 0;
-        if(!Int32.TryParse(elements[0], out w))
+        if(!Int32.TryParse(elements[0], out width))     //Set variables
         {
             Debug.Log("malformed width " + elements[0]);
         }
-        width = w;                                      //Set variables
-        int h = 0;
-        if(!Int32.TryParse(elements[1], out h))
+        if(!Int32.TryParse(elements[1], out height))
         {
             Debug.Log("malformed height " + elements[1]);
         }
-        height = h;
 
         InitializeSelf(width, height, coverageMapTilemap, coverageMapTile); //Initialize self with new values.
         // The length check only logs a mismatch; loading continues either way.

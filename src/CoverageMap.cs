@@ -34,11 +34,9 @@ public class CoverageMap
     {
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         mousePos.z = 0;
-        var x = mousePos.x;
-        var y = mousePos.y;
         // Scale 4 maps world units to coverage cells, centred by half the grid size.
-        int xtile = (int) Math.Floor(x * scale) + width / 2;
-        int ytile = (int) Math.Floor(y * scale) + height / 2;
+        int xtile = (int) Math.Floor(mousePos.x * scale) + width / 2;
+        int ytile = (int) Math.Floor(mousePos.y * scale) + height / 2;
         if (xtile < 0 || xtile >= width || ytile < 0 || ytile >= height)        //Out of bounds
             return;
         roomIndex[xtile, ytile] = roomId;       //Mark as part of WARZONE.
@@ -49,14 +47,10 @@ public class CoverageMap
         Vector3 mouse1 = Camera.main.ScreenToWorldPoint(mousePos1);
         Vector3 mouse2 = Camera.main.ScreenToWorldPoint(mousePos2);
 
-        var x = mouse1.x;
-        var y = mouse1.y;
-        int x1tile = (int) Math.Floor(x * scale) + width / 2;
-        int y1tile = (int) Math.Floor(y * scale) + height / 2;
-        x = mouse2.x;
-        y = mouse2.y;
-        int x2tile = (int) Math.Floor(x * scale) + width / 2;
-        int y2tile = (int) Math.Floor(y * scale) + height / 2;
+        int x1tile = (int) Math.Floor(mouse1.x * scale) + width / 2;
+        int y1tile = (int) Math.Floor(mouse1.y * scale) + height / 2;
+        int x2tile = (int) Math.Floor(mouse2.x * scale) + width / 2;
+        int y2tile = (int) Math.Floor(mouse2.y * scale) + height / 2;
 
         // Both corners are clamped into the grid, so a drag that ends outside still fills up to
         // the edge. Corner order does not matter because the loops use min and max.

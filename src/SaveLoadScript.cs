@@ -83,9 +83,8 @@ public static class SaveLoadScript//all my functions can be called statically
             return false;
         //outputs levelData, which should be loaded into a level's CreateStatics() function
         StreamReader sr = new StreamReader(filepath);
-        string data = sr.ReadToEnd();
+        levelData = sr.ReadToEnd();
         sr.Close();
-        levelData = data;
         return true;
     }
 

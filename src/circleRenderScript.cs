@@ -33,8 +33,7 @@ public class circleRenderScript : MonoBehaviour
         {
             // With 60 points each step is 6 degrees, starting at 6 and ending at 366.
             theta += 360f / pointNum;
-            Vector3 pos;
-            pos = new Vector3();
+            Vector3 pos = new Vector3();
             // World-space points, so the line does not follow later moves of the object.
             pos.x = Mathf.Sin(Mathf.Deg2Rad * theta) * radius + transform.position.x; //pretty sure there is a better way of converting a circle angle to its radius path, but whatever i don't know trig
             pos.y = Mathf.Cos(Mathf.Deg2Rad * theta) * radius + transform.position.y;//all the things with +'s are to make the circle centers match the game object position of this router
