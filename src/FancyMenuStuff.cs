@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The three button fields are assigned but unused by the shown code.
+/// The three button fields are assigned but not used.
 /// </summary>
 public class FancyMenuStuff : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty component; it has no behaviour of its own in the shown code.
+/// Empty component; it has no behaviour of its own.
 /// </summary>
 public class HouseScript : MonoBehaviour {
 	// Use this for initialization
